@@ -1,0 +1,8 @@
+namespace PriraRia
+{
+	internal enum DirectionFacing
+	{
+        right = -1,
+        left = 1
+    }
+}

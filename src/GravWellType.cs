@@ -1,0 +1,8 @@
+namespace PriraRia
+{
+	internal enum GravWellType
+	{
+		gravity = 1,
+		antigravity = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace PriraRia
+{
+	internal enum RocketType
+	{
+		gravity = 1,
+		antigravity =2
+	}
+}
