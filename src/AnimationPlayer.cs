@@ -122,7 +122,7 @@ namespace PriraRia
             // Process passing time.
             time += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            if (creatureType == (int)CreatureType.Player)
+            if (creatureType == (int)CreatureType.player)
             {
                 if (running)
                 {
@@ -175,7 +175,7 @@ namespace PriraRia
                     spriteBatch.Draw(Animation.Texture, position, source, Color.White, 0.0f, Origin, playerScale, spriteEffects, 0.8799f);
                 spriteBatch.Draw(level.Player.antiGravSuitSprite, level.Player.Position - new Vector2(level.Player.antiGravSuitSprite.Width / 2 * playerScale + 2, level.Player.antiGravSuitSprite.Height * playerScale - 7) + new Vector2(0, 8), null, new Color(255, 255, 255, 0.557f * level.Player.antiSuitScale), 0.0f, new Vector2(level.Player.antiGravSuitSprite.Width / 2 * .55f, level.Player.antiGravSuitSprite.Height / 2 * .88f), antiGravSuitScale, SpriteEffects.None, .9f);
             }
-            else if (creatureType == (int)CreatureType.RocketBarrel)
+            else if (creatureType == (int)CreatureType.gun)
             {
                 while (time > Animation.FrameTime)
                 {

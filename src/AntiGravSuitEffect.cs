@@ -14,7 +14,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Storage;
 using DPSF;
-using DPSF.ParticleSystems;
 
 namespace PriraRia
 {
@@ -74,6 +73,14 @@ namespace PriraRia
 
             // Load the ParticleSystem with the Content Manager
             LoadParticleSystem();
+        }
+
+        private void LoadParticleSystem()
+        {
+            // Each new particle is set up by InitializeParticleProperties, and every particle is
+            // placed on its orbit around the emitter on every update.
+            ParticleInitializationFunction = InitializeParticleProperties;
+            ParticleEvents.AddEveryTimeEvent(UpdateParticlePositionToRotateAroundEmitter);
         }
 
         public void HideEffect()

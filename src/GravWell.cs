@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using DPSF;
-using DPSF.ParticleSystems;
 
 namespace PriraRia
 {

@@ -167,11 +167,11 @@ namespace PriraRia
                 //only update if close enough
                 playerPosition = level.Player.Position;
                 Vector2.Subtract(ref this.position, ref playerPosition, out subtract);
-                if (Math.Abs(subtract.X) > 37 * TILE_WIDTH)
+                if (Math.Abs(subtract.X) > 37 * Tile.Width)
                 {
                     return;
                 }
-                if (Math.Abs(subtract.Y) > 37 * TILE_HEIGHT)
+                if (Math.Abs(subtract.Y) > 37 * Tile.Height)
                 {
                     return;
                 }
@@ -391,7 +391,7 @@ namespace PriraRia
             //added condition here for the alt functioning
             if (beginUpdating)
             {
-                tilePosition =new Vector2((position.X / TILE_WIDTH), (position.Y / TILE_HEIGHT));
+                tilePosition =new Vector2((position.X / Tile.Width), (position.Y / Tile.Height));
 
                 if (level.left-1 > tilePosition.X)
                 {

@@ -603,7 +603,7 @@ namespace PriraRia
 
                 case 'y':
                     // Credit Word
-                    return LoadWord(x, y, WordType.Menion);
+                    return LoadWord(x, y, WordType.WelreRel);
 
                 case 'u':
                     // Freesound Credit Word
@@ -611,11 +611,11 @@ namespace PriraRia
 
                 case 'i':
                     // Credit Word
-                    return LoadWord(x, y, WordType.SamiM);
+                    return LoadWord(x, y, WordType.Bratatec);
 
                 case 'o':
                     // Credit Word
-                    return LoadWord(x, y, WordType.Silenos);
+                    return LoadWord(x, y, WordType.Seldaza);
 
                 case '@':
                     // Level select door
@@ -997,7 +997,7 @@ namespace PriraRia
                     }
                     else
                     {
-                        return LoadWord(x, y, WordType.Simon);
+                        return LoadWord(x, y, WordType.Prinomex);
                     }
                     
 
@@ -1097,7 +1097,7 @@ namespace PriraRia
                     }
                     else
                     {
-                        return LoadWord(x, y, WordType.Paul);
+                        return LoadWord(x, y, WordType.Mibelio);
                     }
                     
 
@@ -1115,7 +1115,7 @@ namespace PriraRia
 
                 case 'H':
                     // Credit Word
-                    return LoadWord(x, y, WordType.WillG);
+                    return LoadWord(x, y, WordType.GalroMex);
 
                 case 'z':
                     // Normal Word
@@ -1183,7 +1183,7 @@ namespace PriraRia
                     }
                     else
                     {
-                        return LoadWord(x, y, WordType.PaulGame);
+                        return LoadWord(x, y, WordType.MibelioGame);
                     }
 
                 // background tiles that are unique individually

@@ -6,7 +6,7 @@ namespace PriraRia
 {
     class LevelEvents
     {
-        protected SFXManager voices = new SFXManager(0.5f);  // 0.5f  is the volume
+        protected SFXManager voices = new SFXManager();
         protected const float voiceVolume = 0.5f;  // how loud are the voices
         protected Level level;
 

@@ -51,7 +51,7 @@ namespace PriraRia
                 case 22:
                     return new LevelTwentyTwo(level);
 				case 23:
-					return new LevelTwentyThree(level);
+					return new LevelTwentyFour(level);
 				case 999:
                     return new LevelSelectLevel(level);
                 default:

@@ -8,8 +8,6 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework;
 using Utility;
 using DPSF;
-using DPSF.ParticleSystems;
-using DPSF.ParticleInitializers;
 using EasyStorage;
 
 namespace PriraRia

@@ -30,7 +30,7 @@ namespace PriraRia
 
 		bool distanceTrigger1 = false, distanceTrigger2 = false, distanceTrigger3 = false, distanceTrigger4 = false, distanceTrigger5 = false, first = true;
 		bool stopFiring = false;
-		PriraRia.Utility.Timer firstBarrage, secondBarrage, thirdBarrage, fourthBarrage;
+		Utility.Timer firstBarrage, secondBarrage, thirdBarrage, fourthBarrage;
 
 		public override void Update( GameTime gameTime )
 		{

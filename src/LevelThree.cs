@@ -61,7 +61,7 @@ namespace PriraRia
                     // Uses an exact type match, so objects whose runtime type is a subclass of
                     // PlatformBullet are not faded.
                     if (o.GetType() == typeof(PlatformBullet))
-                        o.FadeOut(1f);
+                        o.FadeOut(1f, null);
                 }
 
                 highGun.Fire(1);

@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Utility;
 using DPSF;
-using DPSF.ParticleSystems;
 
 namespace PriraRia
 {
@@ -529,7 +528,7 @@ namespace PriraRia
 
         void Fall()
         {
-             float yMovement = (TILE_HEIGHT * 80); //up and down movement distance
+             float yMovement = (Tile.Height * 80); //up and down movement distance
              Vector2 originalPosition = this.basePosition;
 
             level.game.interpolators.Create(0, 1, 10, (Interpolator s) =>
@@ -590,7 +589,7 @@ namespace PriraRia
         {
             //draw if within drawing area
 
-            tilePosition = new Vector2((position.X / TILE_WIDTH), (position.Y / TILE_HEIGHT));
+            tilePosition = new Vector2((position.X / Tile.Width), (position.Y / Tile.Height));
 
             //x draw
             if (level.left > tilePosition.X + 3)

@@ -974,7 +974,7 @@ namespace PriraRia
                 preDraw();
                 level.Draw(gameTime, spriteBatch);
                 if (level.Player.IsAlive == false || level.showMessage || level.Player.clickMessageGrav
-                    || level.Player.clickMessageGrav || level.menu.menuIsUp)
+                    || level.Player.clickMessageAnti || level.menu.menuIsUp)
                 {
                     if (otherResolution)
                     {

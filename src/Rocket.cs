@@ -166,7 +166,7 @@ namespace PriraRia {
 				gravParticles = new SphereParticleSystem(level.game);
 				
 				gravParticles.AutoInitialize(level.game.GraphicsDevice, level.Content, level, angleOfFire, initialVelocity,
-				                             Microsoft.Xna.Framework.Graphics.Color.Blue, Microsoft.Xna.Framework.Graphics.Color.Aqua);
+				                             Color.Blue, Color.Aqua);
 				
 				gravParticles.Emitter.PositionData.Position = new Vector3(position.X, position.Y, 0);
 				
@@ -179,7 +179,7 @@ namespace PriraRia {
 				gravParticles2 = new SphereParticleSystem(level.game);
 				
 				gravParticles2.AutoInitialize(level.game.GraphicsDevice, level.Content, level, angleOfFire, initialVelocity,
-				                              Microsoft.Xna.Framework.Graphics.Color.Blue, Microsoft.Xna.Framework.Graphics.Color.Aqua);
+				                              Color.Blue, Color.Aqua);
 				
 				gravParticles2.Emitter.PositionData.Position = new Vector3(position.X, position.Y, 0);
 				
@@ -193,7 +193,7 @@ namespace PriraRia {
 
 				trailingSparks = new Sparks(level.game);
 
-				trailingSparks.InitializeTrailingParticleSystem(level.game.GraphicsDevice, level.Content, level, Microsoft.Xna.Framework.Graphics.Color.Blue, Microsoft.Xna.Framework.Graphics.Color.Aqua);
+				trailingSparks.InitializeTrailingParticleSystem(level.game.GraphicsDevice, level.Content, level, Color.Blue, Color.Aqua);
 
 				trailingSparks.Emitter.PositionData.Position = new Vector3(position.X, position.Y, 0);
 
@@ -205,7 +205,7 @@ namespace PriraRia {
 			{
 				antiGravParticles = new SphereParticleSystem(level.game);
 				antiGravParticles.AutoInitialize(level.game.GraphicsDevice, level.Content, level, angleOfFire, initialVelocity,
-				                             Microsoft.Xna.Framework.Graphics.Color.Yellow, Microsoft.Xna.Framework.Graphics.Color.Crimson);
+				                             Color.Yellow, Color.Crimson);
 				
 				antiGravParticles.Emitter.PositionData.Position = new Vector3(position.X, position.Y, 0);
 				
@@ -217,7 +217,7 @@ namespace PriraRia {
 				antiGravParticles2 = new SphereParticleSystem(level.game);
 				
 				antiGravParticles2.AutoInitialize(level.game.GraphicsDevice, level.Content, level, angleOfFire, initialVelocity,
-				                              Microsoft.Xna.Framework.Graphics.Color.Yellow, Microsoft.Xna.Framework.Graphics.Color.Crimson);
+				                              Color.Yellow, Color.Crimson);
 				
 				antiGravParticles2.Emitter.PositionData.Position = new Vector3(position.X, position.Y, 0);
 				
@@ -231,7 +231,7 @@ namespace PriraRia {
 
 				antiTrailingSparks = new Sparks(level.game);
 				
-				antiTrailingSparks.InitializeTrailingParticleSystem(level.game.GraphicsDevice, level.Content, level, Microsoft.Xna.Framework.Graphics.Color.Yellow, Microsoft.Xna.Framework.Graphics.Color.Crimson);
+				antiTrailingSparks.InitializeTrailingParticleSystem(level.game.GraphicsDevice, level.Content, level, Color.Yellow, Color.Crimson);
 				
 				antiTrailingSparks.Emitter.PositionData.Position = new Vector3(position.X, position.Y, 0);
 				

@@ -122,7 +122,7 @@ namespace PriraRia
 
 		public void Activated()
 		{
-			if (level.game.saveGameExists)
+			if (saveGameExists)
 			{
 				level.levelZeroMessageFade = 0.01f;
 				level.menu.showAreYouSureScreen(true);

@@ -114,7 +114,7 @@ namespace PriraRia
                 case WordType.TwentyToTwentyFive:
                     texture = level.Content.Load<Texture2D>("Sprites/Words/20to25");
                     break;
-                case WordType.BelvanorM:
+                case WordType.WelreRel:
                     texture = level.Content.Load<Texture2D>("Sprites/Words/Robin");
                     break;
                 case WordType.Freesound:
@@ -342,7 +342,7 @@ namespace PriraRia
                 for (int x = leftTile; x <= rightTile; x++)
                 {
                     TileCollision collision = level.GetCollision(x, y);
-                    if (collision != TileCollision.Empty)
+                    if (collision != TileCollision.Passable)
                     {
                         Rectangle tileBounds = level.GetBounds(x, y);
                         Vector2 depth = RectangleExtensions.GetIntersectionDepth(bounds, tileBounds);

@@ -56,6 +56,24 @@ namespace PriraRia
         }
 
         /// <summary>
+        /// Particles are born at the emitter, coloured between colorMin and colorMax and sized
+        /// between mfSizeMin and mfSizeMax, and live until Die cuts their lifetime (a Lifetime of
+        /// 0 never ages out). The well's pull or push event sets their acceleration; this moves them.
+        /// </summary>
+        private void LoadParticleSystem()
+        {
+            ParticleInitializationFunction = InitializeParticleUsingInitialProperties;
+            ParticleEvents.AddEveryTimeEvent(UpdateParticlePositionAndVelocityUsingAcceleration);
+
+            InitialProperties.LifetimeMin = 0;
+            InitialProperties.LifetimeMax = 0;
+            InitialProperties.StartColorMin = colorMin;
+            InitialProperties.StartColorMax = colorMax;
+            InitialProperties.StartSizeMin = mfSizeMin;
+            InitialProperties.StartSizeMax = mfSizeMax;
+        }
+
+        /// <summary>
         /// Both register methods add events and neither removes one, so calling both would run the
         /// pull and push updates on every particle.
         /// </summary>

@@ -13,6 +13,21 @@ namespace Utility
     {
         private readonly Pool<Interpolator> interpolators = new Pool<Interpolator>(10, i => i.IsActive);
 
+        public Interpolator Create(float start, float end, Action<Interpolator> step)
+        {
+            return Create(start, end, 1f, InterpolatorScales.Linear, step, null);
+        }
+
+        public Interpolator Create(float start, float end, float length, Action<Interpolator> step)
+        {
+            return Create(start, end, length, InterpolatorScales.Linear, step, null);
+        }
+
+        public Interpolator Create(float start, float end, float length, InterpolatorScaleDelegate scale, Action<Interpolator> step)
+        {
+            return Create(start, end, length, scale, step, null);
+        }
+
         public Interpolator Create(float start, float end, Action<Interpolator> step, Action<Interpolator> completed)
         {
             // Defaults to a length of 1 and the linear scale.
