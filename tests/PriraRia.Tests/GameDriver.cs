@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using PriraRia;
+
+namespace PriraRia.Tests
+{
+    /// <summary>
+    /// Runs PlatformerGame as Program builds it, frame by frame: each Step is one Update and one Draw of 1/60 s,
+    /// with the keys held that the game reads through Keyboard.GetState.
+    /// </summary>
+    internal sealed class GameDriver : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        static readonly MethodInfo setKeys = typeof(Keyboard).GetMethod("SetKeys", Any);
+        public readonly PlatformerGame Game;
+        public readonly string SaveFolder;
+        TimeSpan total;
+
+        public GameDriver(params string[] args)
+        {
+            SaveFolder = Path.Combine(Path.GetTempPath(), "priraria-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(SaveFolder);
+            Environment.SetEnvironmentVariable("USERPROFILE", SaveFolder);
+            Game = new PlatformerGame(args.Length == 0 ? new[] { "-720window" } : args);
+            Game.RunOneFrame();
+            Press();
+        }
+
+        public string SaveFile => Path.Combine(SaveFolder, "Saved Games", "Gravity", "Gravity_Jordan.xml");
+
+        public Level Level => (Level)typeof(PlatformerGame).GetField("level", Any).GetValue(Game);
+
+        public T Get<T>(object o, string name)
+        {
+            FieldInfo f = o.GetType().GetField(name, Any);
+            return (T)f.GetValue(o);
+        }
+
+        /// <summary>Holds these keys (and only these) from the next frame on.</summary>
+        public void Press(params Keys[] keys)
+        {
+            setKeys.Invoke(null, new object[] { new List<Keys>(keys) });
+        }
+
+        public void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                object platform = typeof(Game).GetField("Platform", Any).GetValue(Game);
+                platform.GetType().GetProperty("IsActive", Any).SetValue(platform, true);
+                TimeSpan dt = TimeSpan.FromTicks(10 * 1000 * 1000 / 60);
+                total += dt;
+                GameTime time = new GameTime(total, dt);
+                typeof(Game).GetMethod("DoUpdate", Any).Invoke(Game, new object[] { time });
+                typeof(Game).GetMethod("DoDraw", Any).Invoke(Game, new object[] { time });
+            }
+        }
+
+        public void Seconds(float s) => Step((int)(s * 60));
+
+        /// <summary>A key pressed for a few frames, then released.</summary>
+        public void Tap(Keys key, int frames = 3)
+        {
+            Press(key);
+            Step(frames);
+            Press();
+            Step(2);
+        }
+
+        /// <summary>Steps until the condition holds, failing after the given seconds.</summary>
+        public void Until(Func<bool> done, float seconds = 10)
+        {
+            for (int i = 0; i < seconds * 60; i++)
+            {
+                if (done()) return;
+                Step();
+            }
+            if (!done()) throw new TimeoutException("condition not met in " + seconds + " s");
+        }
+
+        public void Dispose()
+        {
+            Press();
+            Game.Dispose();
+        }
+    }
+}
