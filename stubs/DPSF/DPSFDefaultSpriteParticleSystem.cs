@@ -115,6 +115,14 @@ namespace DPSF
         }
 
         /// <summary>
+        /// How many particles are alive.
+        /// </summary>
+        public int NumberOfActiveParticles
+        {
+            get { return mcActiveParticles.Count; }
+        }
+
+        /// <summary>
         /// The particles held in memory, alive or waiting to be born; setting it allocates or frees particles
         /// (freeing live ones when there are more than the new number).
         /// </summary>

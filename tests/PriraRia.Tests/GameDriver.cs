@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework;
@@ -80,6 +81,36 @@ namespace PriraRia.Tests
                 Step();
             }
             if (!done()) throw new TimeoutException("condition not met in " + seconds + " s");
+        }
+
+        /// <summary>From the title: a key, the intro plot closed with Space, until the hub (level 0) plays.</summary>
+        public void ToHub()
+        {
+            Tap(Keys.X);
+            Seconds(3);
+            Tap(Keys.Space);
+            Until(() => Game.playingLevel && !Game.showingPlot && Level.levelIsReady);
+        }
+
+        /// <summary>In the hub: walks right to the level-select door and jumps there, until level 999 plays.</summary>
+        public void ToLevelSelect()
+        {
+            LevelSelectGameDoor door = Level.levelSelectGameDoors[0];
+            Press(Keys.D);
+            Until(() => door.isTouchingPlayer);
+            Tap(Keys.W);
+            Until(() => Game.levelIndex == 999 && Level.levelIsReady);
+        }
+
+        /// <summary>
+        /// Runs xdotool on the display (mousedown 1, mouseup 3, ...), then lets SDL take in the window's events as the
+        /// game's own loop does between frames: MonoGame reads the buttons only while SDL knows the pointer is in the window.
+        /// </summary>
+        public void Xdotool(string args)
+        {
+            using (Process p = Process.Start("xdotool", args)) p.WaitForExit();
+            object platform = typeof(Game).GetField("Platform", Any).GetValue(Game);
+            platform.GetType().GetMethod("SdlRunLoop", Any).Invoke(platform, null);
         }
 
         public void Dispose()
