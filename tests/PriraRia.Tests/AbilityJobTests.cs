@@ -232,5 +232,27 @@ namespace PriraRia.Tests
                 Assert.False(d.Level.Player.wellImmunityEngaged);
             }
         }
+
+        // A gun's bullet bill flies along the gun's rotation, kills the player it touches, and goes once it leaves the level.
+        [Fact]
+        public void BulletBillFliesKillsThePlayerAndLeavesTheLevel()
+        {
+            using (var d = At(8))
+            {
+                var gun = d.Level.enemyGuns[0];
+                var bill = gun.Fire(1);
+                Assert.IsType<BulletBill>(bill);
+                Vector2 start = bill.boundingRectangle.Center.ToVector2();
+                d.Step(30);
+                Vector2 moved = bill.boundingRectangle.Center.ToVector2() - start;
+                Assert.True(moved.Length() > 50);
+                Assert.True(Vector2.Dot(Vector2.Normalize(moved), new Vector2((float)System.Math.Cos(gun.rotation), (float)System.Math.Sin(gun.rotation))) > 0.99f);
+                d.Until(() => !d.Level.obstacles.Contains(bill), 60);
+                var p = d.Level.Player;
+                gun.Fire(1).Create(p.Position - new Vector2(0, 40), 0);
+                d.Step(5);
+                Assert.False(p.IsAlive);
+            }
+        }
     }
 }
