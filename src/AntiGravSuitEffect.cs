@@ -35,8 +35,8 @@ namespace PriraRia
         /// on every MakeParticlesTravelInTheSameDirection call.
         /// </summary>
         Vector3 mfParticlePivotRotationDirection = DPSFHelper.RandomNormalizedVector();
-        Color colorMin;
-        Color colorMax;
+        protected Color colorMin;
+        protected Color colorMax;
 
 
         public AntiGravSuitEffect(Game cGame)
