@@ -37,9 +37,7 @@ namespace PriraRia.Tests
         // Points the mouse at a spot beside the player, holds the button for some frames, then lets go.
         static void Fire(GameDriver d, int button, Vector2 fromPlayer, int frames = 12)
         {
-            Vector2 at = d.Level.Player.Position + fromPlayer;
-            Mouse.SetPosition((int)(at.X - d.Level.cameraPosition), (int)(at.Y - d.Level.cameraPositionYAxis));
-            d.Step(3);
+            d.AimAt(fromPlayer);
             d.Xdotool("mousedown " + button);
             try { d.Step(frames); }
             finally { d.Xdotool("mouseup " + button); }

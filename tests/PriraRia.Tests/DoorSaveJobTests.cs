@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -14,58 +13,29 @@ namespace PriraRia.Tests
     [Collection("PlatformerGame")]
     public class DoorSaveJobTests
     {
-        static readonly XmlSerializer Xml = new XmlSerializer(typeof(SaveGameData));
-
         // Launches the game (with this save on disk, if any), leaves the title by a key and skips the hub's intro.
         static GameDriver Hub(SaveGameData? save = null, params string[] args)
         {
             var d = new GameDriver(args);
-            if (save != null)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(d.SaveFile));
-                using (var f = File.Create(d.SaveFile)) Xml.Serialize(f, save.Value);
-            }
-            d.Tap(Keys.X);
-            d.Seconds(3);
-            d.Tap(Keys.Space);
-            d.Until(() => d.Game.playingLevel && !d.Game.showingPlot && d.Level.levelIsReady);
+            if (save != null) d.WriteSave(save.Value);
+            d.ToHub();
             return d;
         }
 
         static SaveGameData Save(int level, int farthest = 0, bool hard = false, bool hardEnabled = false) =>
             new SaveGameData { levelIndex = level, farthestLevel = Math.Max(level, farthest), hardMode = hard, normalMouseMode = true, hardModeEnabled = hardEnabled };
 
-        static SaveGameData Saved(GameDriver d)
-        {
-            using (var f = File.OpenRead(d.SaveFile)) return (SaveGameData)Xml.Deserialize(f);
-        }
-
-        // Stands the player on the door's floor, back pixels to its left, walks right until touching it and presses jump.
-        static void Enter(GameDriver d, Vector2 door, Func<bool> touching, float back = 80)
-        {
-            var p = d.Level.Player;
-            p.Position = new Vector2(Math.Max(door.X - back, 64), door.Y + 24);
-            p.Velocity = Vector2.Zero;
-            p.previousBottom = p.Position.Y;
-            d.Step(6);
-            d.Press(Keys.D);
-            d.Until(touching, 5);
-            d.Tap(Keys.Space);
-        }
-
         static void Continue(GameDriver d, int level)
         {
             var door = d.Level.continueGameDoors[0];
-            Enter(d, door.Position, () => door.isTouchingPlayer);
-            Ready(d, level);
+            d.Enter(door.Position, () => door.isTouchingPlayer);
+            d.Ready(level);
         }
-
-        static void Ready(GameDriver d, int level) => d.Until(() => d.Game.levelIndex == level && d.Level.levelIsReady);
 
         static void Exit(GameDriver d, float back = 80)
         {
             var exit = d.Level.lockedExits.Single();
-            Enter(d, exit.Position, () => exit.isTouchingPlayer, back);
+            d.Enter(exit.Position, () => exit.isTouchingPlayer, back);
         }
 
         [DllImport("libc")] static extern int dup(int fd);
@@ -93,20 +63,20 @@ namespace PriraRia.Tests
             {
                 var door = d.Level.startNewGameDoors[0];
                 var menu = d.Level.menu;
-                Enter(d, door.Position, () => door.isTouchingPlayer);
+                d.Enter(door.Position, () => door.isTouchingPlayer);
                 d.Until(() => d.Get<bool>(menu, "areYouSureMenuIsReady"));
                 Assert.Equal(1, d.Get<int>(menu, "areYouSureMenuCurrentSelection"));
                 d.Tap(Keys.Enter);
                 d.Seconds(3);
                 Assert.Equal(0, d.Game.levelIndex);
 
-                Enter(d, door.Position, () => door.isTouchingPlayer);
+                d.Enter(door.Position, () => door.isTouchingPlayer);
                 d.Until(() => d.Get<bool>(menu, "areYouSureMenuIsReady"));
                 d.Step(2);
                 d.Tap(Keys.A);
                 d.Tap(Keys.Enter);
-                Ready(d, 1);
-                Assert.Equal(1, Saved(d).levelIndex);
+                d.Ready(1);
+                Assert.Equal(1, d.Saved().levelIndex);
             }
         }
 
@@ -127,17 +97,17 @@ namespace PriraRia.Tests
             using (var d = Hub(Save(3, 7)))
             {
                 var hubDoor = d.Level.levelSelectGameDoors.Single();
-                Enter(d, hubDoor.Position, () => hubDoor.isTouchingPlayer);
-                Ready(d, 999);
+                d.Enter(hubDoor.Position, () => hubDoor.isTouchingPlayer);
+                d.Ready(999);
                 var doors = d.Level.levelSelectGameDoors;
                 var shut = doors.Single(o => d.Get<int>(o, "levelDoor") == 8 && !o.hard);
-                Enter(d, shut.Position, () => shut.isTouchingPlayer);
+                d.Enter(shut.Position, () => shut.isTouchingPlayer);
                 d.Seconds(3);
                 Assert.Equal(999, d.Game.levelIndex);
 
                 var open = doors.Single(o => d.Get<int>(o, "levelDoor") == 7 && !o.hard);
-                Enter(d, open.Position, () => open.isTouchingPlayer);
-                Ready(d, 7);
+                d.Enter(open.Position, () => open.isTouchingPlayer);
+                d.Ready(7);
                 Assert.False(d.Game.hardMode);
             }
         }
@@ -154,7 +124,7 @@ namespace PriraRia.Tests
                 Assert.False(d.Level.Player.hasKey);
 
                 Exit(d, 200);
-                Ready(d, 20);
+                d.Ready(20);
             }
         }
 
@@ -166,7 +136,7 @@ namespace PriraRia.Tests
                 using (var d = Hub(Save(level, hard: hard, hardEnabled: hard)))
                 {
                     Continue(d, level);
-                    string output = NativeStdout(() => { Exit(d); Ready(d, level + 1); });
+                    string output = NativeStdout(() => { Exit(d); d.Ready(level + 1); });
                     Assert.Equal("achievement: " + name + "\n", output);
                 }
         }
@@ -204,10 +174,10 @@ namespace PriraRia.Tests
             using (var d = Hub(Save(24)))
             {
                 Continue(d, 24);
-                string output = NativeStdout(() => { Exit(d); Ready(d, 1); });
+                string output = NativeStdout(() => { Exit(d); d.Ready(1); });
                 Assert.Equal("achievement: level_24_completed\n", output);
                 Assert.True(d.Game.hardMode && d.Game.hardModeEnabled);
-                var saved = Saved(d);
+                var saved = d.Saved();
                 Assert.True(saved.hardMode && saved.hardModeEnabled);
                 Assert.Equal(1, saved.farthestLevel);
             }
@@ -228,8 +198,8 @@ namespace PriraRia.Tests
             using (var d = Hub(null, "-720window", "-nosave"))
             {
                 var door = d.Level.startNewGameDoors[0];
-                Enter(d, door.Position, () => door.isTouchingPlayer);
-                Ready(d, 1);
+                d.Enter(door.Position, () => door.isTouchingPlayer);
+                d.Ready(1);
                 Assert.False(File.Exists(d.SaveFile));
             }
         }
@@ -241,7 +211,7 @@ namespace PriraRia.Tests
             {
                 var hub = d.Level;
                 var door = hub.continueGameDoors[0];
-                Enter(d, door.Position, () => door.isTouchingPlayer);
+                d.Enter(door.Position, () => door.isTouchingPlayer);
                 d.Seconds(3);
                 Assert.Same(hub, d.Level);
 

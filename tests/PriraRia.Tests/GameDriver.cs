@@ -92,6 +92,41 @@ namespace PriraRia.Tests
             Until(() => Game.playingLevel && !Game.showingPlot && Level.levelIsReady);
         }
 
+        /// <summary>Puts this save on disk where the game reads it, written by the game's own serializer.</summary>
+        public void WriteSave(SaveGameData save)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));
+            using (FileStream f = File.Create(SaveFile)) Game.serializer.Serialize(f, save);
+        }
+
+        public SaveGameData Saved()
+        {
+            using (FileStream f = File.OpenRead(SaveFile)) return (SaveGameData)Game.serializer.Deserialize(f);
+        }
+
+        public void Ready(int level) => Until(() => Game.levelIndex == level && Level.levelIsReady);
+
+        /// <summary>Stands the player on a door's floor, back pixels to its left, walks right until touching it and presses jump.</summary>
+        public void Enter(Vector2 door, Func<bool> touching, float back = 80)
+        {
+            Player p = Level.Player;
+            p.Position = new Vector2(Math.Max(door.X - back, 64), door.Y + 24);
+            p.Velocity = Vector2.Zero;
+            p.previousBottom = p.Position.Y;
+            Step(6);
+            Press(Keys.D);
+            Until(touching, 5);
+            Tap(Keys.Space);
+        }
+
+        /// <summary>Points the mouse at a spot beside the player.</summary>
+        public void AimAt(Vector2 fromPlayer)
+        {
+            Vector2 at = Level.Player.Position + fromPlayer;
+            Mouse.SetPosition((int)(at.X - Level.cameraPosition), (int)(at.Y - Level.cameraPositionYAxis));
+            Step(3);
+        }
+
         /// <summary>In the hub: walks right to the level-select door and jumps there, until level 999 plays.</summary>
         public void ToLevelSelect()
         {

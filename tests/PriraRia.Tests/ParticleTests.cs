@@ -31,9 +31,7 @@ namespace PriraRia.Tests
         static Rocket Fire(GameDriver d, int button, Vector2 fromPlayer, SphereParticleSystem spheres)
         {
             Player p = d.Level.Player;
-            Vector2 at = p.Position + fromPlayer;
-            Mouse.SetPosition((int)(at.X - d.Level.cameraPosition), (int)(at.Y - d.Level.cameraPositionYAxis));
-            d.Step(3);
+            d.AimAt(fromPlayer);
             Rocket r = button == 1 ? p.playerGravRocket : p.playerAntiRocket;
             d.Xdotool("mousedown " + button);
             Vector2 start = r.position;

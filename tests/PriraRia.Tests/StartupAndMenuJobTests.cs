@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -48,42 +47,19 @@ namespace PriraRia.Tests
         }
 
         // A save file at this level, mouse mode 2.
-        static byte[] Save(int level)
-        {
-            var f = new MemoryStream();
-            new XmlSerializer(typeof(SaveGameData)).Serialize(f, new SaveGameData { levelIndex = level, farthestLevel = level });
-            return f.ToArray();
-        }
+        static SaveGameData Save(int level) => new SaveGameData { levelIndex = level, farthestLevel = level };
 
-        static GameDriver Hub(byte[] save = null, params string[] args)
+        static GameDriver Hub(SaveGameData? save = null, params string[] args)
         {
             var d = new GameDriver(args);
-            if (save != null)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(d.SaveFile));
-                File.WriteAllBytes(d.SaveFile, save);
-            }
+            if (save != null) d.WriteSave(save.Value);
             d.ToHub();
             return d;
         }
 
-        // Stands the player left of a door or exit on its floor, walks right until touching it and presses jump.
-        static void Use(GameDriver d, Func<Level, Vector2> door, Func<Level, bool> touching)
-        {
-            var p = d.Level.Player;
-            p.Position = new Vector2(Math.Max(door(d.Level).X - 80, 64), door(d.Level).Y + 24);
-            p.Velocity = Vector2.Zero;
-            p.previousBottom = p.Position.Y;
-            d.Press(Keys.D);
-            d.Until(() => touching(d.Level), 5);
-            d.Tap(Keys.Space);
-        }
+        static void NewGame(GameDriver d) => d.Enter(d.Level.startNewGameDoors[0].Position, () => d.Level.startNewGameDoors[0].isTouchingPlayer);
 
-        static void NewGame(GameDriver d) => Use(d, l => l.startNewGameDoors[0].Position, l => l.startNewGameDoors[0].isTouchingPlayer);
-
-        static void Exit(GameDriver d) => Use(d, l => l.lockedExits[0].Position, l => l.lockedExits[0].isTouchingPlayer);
-
-        static void Ready(GameDriver d, int level) => d.Until(() => d.Game.levelIndex == level && d.Level.levelIsReady);
+        static void Exit(GameDriver d) => d.Enter(d.Level.lockedExits[0].Position, () => d.Level.lockedExits[0].isTouchingPlayer);
 
         static void Playing(GameDriver d) => d.Until(() => d.Game.playingLevel && !d.Game.showingPlot && d.Level.levelIsReady, 5);
 
@@ -134,13 +110,13 @@ namespace PriraRia.Tests
             using (var d = Hub(null, noMusic ? "-nomusic" : "-720window"))
             {
                 NewGame(d);
-                Ready(d, 1);
+                d.Ready(1);
                 Assert.Equal(noMusic ? MediaState.Stopped : MediaState.Playing, MediaPlayer.State);
                 if (noMusic) return;
                 Assert.Same(d.Game.songs[0], MediaPlayer.Queue.ActiveSong);
                 typeof(PlatformerGame).GetField("musicTimer", Any).SetValue(d.Game, 121f);
                 Exit(d);
-                Ready(d, 2);
+                d.Ready(2);
                 Assert.Same(d.Game.songs[1], MediaPlayer.Queue.ActiveSong);
             }
         }
@@ -157,7 +133,7 @@ namespace PriraRia.Tests
                 d.Seconds(0.6f); // the door asks, as it finds the file itself
                 d.Tap(Keys.A);
                 d.Tap(Keys.Enter);
-                Ready(d, 1);
+                d.Ready(1);
                 Assert.Equal(before, File.ReadAllBytes(d.SaveFile));
             }
         }
@@ -207,13 +183,13 @@ namespace PriraRia.Tests
                     {
                         d.ToLevelSelect();
                         Func<Level, LevelSelectGameDoor> door = l => l.levelSelectGameDoors.Single(g => !g.hard && d.Get<int>(g, "levelDoor") == 14);
-                        Use(d, l => door(l).Position, l => door(l).isTouchingPlayer);
-                        Ready(d, 14);
+                        d.Enter(door(d.Level).Position, () => door(d.Level).isTouchingPlayer);
+                        d.Ready(14);
                         Exit(d);
-                        Ready(d, 15);
+                        d.Ready(15);
                         Exit(d);
                     }
-                    else Use(d, l => l.continueGameDoors[0].Position, l => l.continueGameDoors[0].isTouchingPlayer);
+                    else d.Enter(d.Level.continueGameDoors[0].Position, () => d.Level.continueGameDoors[0].isTouchingPlayer);
                     d.Until(() => d.Game.levelIndex == 16 && d.Game.showingPlot);
                     d.Seconds(3);
                     d.Tap(Keys.Enter);
@@ -245,7 +221,7 @@ namespace PriraRia.Tests
         [Fact]
         public void MouseModeIsToggledAndKeptThroughTheNextLaunch()
         {
-            byte[] saved;
+            SaveGameData saved;
             using (var d = Hub(Save(3)))
             {
                 Pause(d);
@@ -256,8 +232,8 @@ namespace PriraRia.Tests
                 d.Seconds(0.6f);
                 d.Tap(Keys.A);
                 d.Tap(Keys.Enter);
-                Ready(d, 1);
-                saved = File.ReadAllBytes(d.SaveFile);
+                d.Ready(1);
+                saved = d.Saved();
             }
             using (var d = Hub(saved))
                 Assert.True(d.Game.normalMouseMode);
