@@ -212,11 +212,11 @@ namespace PriraRia
             }
 
             if (bulletType == 3 && Math.Abs(rotation) < float.Epsilon)
-                projectile = level.obstacleHandler.getNewInstance((BulletType)bulletType).Create(basePosition + new Vector2(30, 0), rotation);
+                projectile = level.obstacleHandler.getNewInstance((BulletType)bulletType).Create(basePosition + new Vector2(30, 0), rotation, bulletSpeed);
             else if ((bulletType == 4 || bulletType == 3) && Math.Abs(rotation - MathHelper.Pi) < float.Epsilon)
-                projectile = level.obstacleHandler.getNewInstance((BulletType)bulletType).Create(basePosition + new Vector2(-30, 0), rotation);
+                projectile = level.obstacleHandler.getNewInstance((BulletType)bulletType).Create(basePosition + new Vector2(-30, 0), rotation, bulletSpeed);
             else
-                projectile = level.obstacleHandler.getNewInstance((BulletType)bulletType).Create(basePosition, rotation);
+                projectile = level.obstacleHandler.getNewInstance((BulletType)bulletType).Create(basePosition, rotation, bulletSpeed);
 
             level.obstacles.Add(projectile);
             return projectile;

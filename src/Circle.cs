@@ -29,7 +29,7 @@ namespace PriraRia
                                                MathHelper.Clamp(Center.Y, rectangle.Top, rectangle.Bottom));
             Vector2 direction = Center - closestPoint;
             float distanceSquared = direction.LengthSquared();
-            return distanceSquared > 0 && distanceSquared < Radius * Radius;
+            return distanceSquared < Radius * Radius;
         }
     }
 }

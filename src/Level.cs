@@ -185,12 +185,12 @@ namespace PriraRia
                 ScreenWidth = game.GraphicsDevice.Viewport.Width / Tile.Width;
             }
 
+            // Added this line in to stop starParticles from remaining after death 
+            game.particleSystemManager.DestroyAndRemoveAllParticleSystems();
+
             starParticleSystem = new StarParticleSystem(platGame);
             starParticleSystem.AutoInitialize(game.GraphicsDevice, game.Content, this);
             game.particleSystemManager.AddParticleSystem(starParticleSystem);
-
-            // Added this line in to stop starParticles from remaining after death 
-            game.particleSystemManager.DestroyAndRemoveAllParticleSystems();
 
             // Create a new content manager to load content used just by this level.
             content = new ContentManager(serviceProvider, "Content");
@@ -1760,6 +1760,7 @@ namespace PriraRia
         public void Dispose()
         {
             Content.Unload();
+            fadeTexture.Dispose();
         }
 
         #endregion
@@ -2186,6 +2187,10 @@ namespace PriraRia
             for (int i = 0; i < startNewGameDoors.Count; ++i)
             {
                 startNewGameDoors[i].Draw(gameTime, spriteBatch);
+            }
+
+            for (int i = 0; i < continueGameDoors.Count; ++i)
+            {
                 continueGameDoors[i].Draw(gameTime, spriteBatch);
             }
 

@@ -120,7 +120,8 @@ namespace PriraRia
                                });
                        });
                    });
-                  level.game.savePoint = 1;
+                  if (level.game.savePoint < 1)
+                      level.game.savePoint = 1;
             }
 
             // SavePoint2
@@ -128,7 +129,8 @@ namespace PriraRia
             if (level.Player.Position.X > 3593 && distanceTrigger3 == false)
             {
                 distanceTrigger3 = true;
-                level.game.savePoint = 2;
+                if (level.game.savePoint < 2)
+                    level.game.savePoint = 2;
                 if(firstBarrage1 != null)
                 {
                     firstBarrage1.Stop();

@@ -208,7 +208,7 @@ namespace PriraRia
             // Exit game text
             else
             {
-                string areUSure = "Are you sure you want\nto quit Defy Gravity?";
+                string areUSure = quitToMain ? "Are you sure you want\nto exit to the main menu?" : "Are you sure you want\nto quit Defy Gravity?";
                 textOrigin = menuFontTrajan.MeasureString(areUSure) / 2;
                 areYouSureMenuPos = new Vector2(center.X, center.Y - (backGroundSize.Y / 2) + 100);
 

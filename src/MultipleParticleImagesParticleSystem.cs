@@ -162,7 +162,7 @@ namespace PriraRia
                     cParticle.SetTextureCoordinates(msBody4Coordinates.Left, msBody4Coordinates.Bottom, msBody4Coordinates.Right, msBody4Coordinates.Top);
                     break;
             }
-            i++;
+            i = (i + 1) % 8;
         }
 
         protected void BounceOffFloor(DefaultSpriteParticle cParticle, float fElapsedTimeInSeconds)

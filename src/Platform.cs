@@ -98,17 +98,17 @@ namespace PriraRia
 			foreach (GravWell well in level.gravWells)
 			{
 				// add up all velocities per well
-				PlatformVelocity += UpdateGravPlatformPerWell(well);
+				PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
 			}
 			foreach (GravWell well in level.antiWells)
 			{
 				// add up all velocities per well
-				PlatformVelocity += UpdateGravPlatformPerWell(well);
+				PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
 			}
 			foreach (GravWell well in level.enemyGravWells)
 			{
 				// add up all velocities per well
-				PlatformVelocity += UpdateGravPlatformPerWell(well);
+				PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
 			}
 
 			PlatformVelocity = GravPlatformLimits(PlatformVelocity);
@@ -525,7 +525,7 @@ namespace PriraRia
 
         public override void FadeIn(float time, Action<BaseObstacle> runWhenComplete)
         {
-            level.game.interpolators.Create(0f, 1f,
+            level.game.interpolators.Create(0f, 1f, time,
                     (Interpolator a) => {
                         fade = a.Value;
                     },
@@ -538,7 +538,7 @@ namespace PriraRia
         }
         public override void FadeOut(float time, Action<BaseObstacle> runWhenComplete)
         {
-            level.game.interpolators.Create(1.0f, 0f,
+            level.game.interpolators.Create(1.0f, 0f, time,
                     (Interpolator a) => {
                         fade = a.Value;
                     },

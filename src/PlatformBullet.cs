@@ -171,7 +171,7 @@ namespace PriraRia
                 PlatformVelocity = RotationV * this.standardVelocity;
 
                 //Speed is determined by standard velocity and the passing of time
-                position = position + (PlatformVelocity * RotationV * (float)gameTime.ElapsedGameTime.TotalSeconds);
+                position = position + (PlatformVelocity * (float)gameTime.ElapsedGameTime.TotalSeconds);
 
                 //update Player position if player on top of platform
                 updatePlayerOnPlatformPosition(gameTime);
@@ -262,15 +262,15 @@ namespace PriraRia
             ///Mass becomes one and we can just add increments
             foreach (GravWell well in level.gravWells)
             {
-                PlatformVelocity += UpdateGravPlatformPerWell(well);
+                PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
             }
             foreach (GravWell well in level.antiWells)
             {
-                PlatformVelocity += UpdateGravPlatformPerWell(well);
+                PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
             }
             foreach (GravWell well in level.enemyGravWells)
             {
-                PlatformVelocity += UpdateGravPlatformPerWell(well);
+                PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
             }
 
             ///DO WALL COLLISION DETECTIOn
@@ -549,7 +549,7 @@ namespace PriraRia
 
         public override void FadeIn(float time, Action<BaseObstacle> runWhenComplete)
         {
-            level.game.interpolators.Create(0, 1, (Interpolator a) =>
+            level.game.interpolators.Create(0, 1, time, (Interpolator a) =>
             {
                 fade = a.Value;
 

@@ -332,7 +332,8 @@ namespace PriraRia
                 }
                 catch
                 {
-                    RestartGame();
+                    if (level != null)
+                        RestartGame();
                 }
 
                 normalMouseMode = Global.loadData.normalMouseMode;
@@ -1681,7 +1682,7 @@ namespace PriraRia
 
         private void DrawDeathMessage(Vector2 center)
         {
-            spriteBatch.DrawString(menuFont, Died, new Vector2(center.X - hudFont.MeasureString(Died).X / 2, center.Y - 200f), new Color(Color.White, level.deathMsgFade), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.92f);
+            spriteBatch.DrawString(menuFont, Died, new Vector2(center.X - menuFont.MeasureString(Died).X / 2, center.Y - 200f), new Color(Color.White, level.deathMsgFade), 0.0f, Vector2.Zero, 1, SpriteEffects.None, 0.92f);
         }
 
         private void DrawStartScreen()
@@ -1866,6 +1867,7 @@ namespace PriraRia
         public class SFXManager
     {
         List<SoundEffectInstance> activeSounds;
+        float volume = 1f;
 
         public SFXManager()
         {
@@ -1875,6 +1877,7 @@ namespace PriraRia
         public void playSound(SoundEffect sound)
         {
             SoundEffectInstance temp = sound.CreateInstance();
+            temp.Volume = volume;
             temp.Play();
             activeSounds.Add(temp);
         }
@@ -1890,6 +1893,7 @@ namespace PriraRia
 
         public void setVolume(float vol)
         {
+            volume = vol;
             foreach (SoundEffectInstance sound in activeSounds)
             {
                 sound.Volume = vol;

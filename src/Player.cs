@@ -665,7 +665,7 @@ namespace PriraRia
 			}
 
 
-			if ((gamePadState.IsButtonDown(Buttons.X)  && !level.game.usingKeyboard) || (keyboardState.IsKeyDown(Keys.LeftShift) && level.game.usingKeyboard) && hasWellImmunity && !hasPermanentWellImmunity && !wellImmunityEngaged) {
+			if (((gamePadState.IsButtonDown(Buttons.X)  && !level.game.usingKeyboard) || (keyboardState.IsKeyDown(Keys.LeftShift) && level.game.usingKeyboard)) && hasWellImmunity && !hasPermanentWellImmunity && !wellImmunityEngaged) {
 				wellImmunityEngaged=true;
 				if(!lastWellImmunityEngaged && wellImmunityEngaged){
 					level.game.playAntiSuitSound(true);
@@ -676,7 +676,7 @@ namespace PriraRia
 					});
 				}
 
-			} else if ((gamePadState.IsButtonUp(Buttons.X) && level.game.oldGamePadState.IsButtonDown(Buttons.X) && !level.game.usingKeyboard) ||(keyboardState.IsKeyUp(Keys.LeftShift) && level.game.oldKeyboardState.IsKeyDown(Keys.LeftShift) && level.game.usingKeyboard && hasWellImmunity))
+			} else if ((gamePadState.IsButtonUp(Buttons.X) && level.game.oldGamePadState.IsButtonDown(Buttons.X) && !level.game.usingKeyboard && hasWellImmunity) ||(keyboardState.IsKeyUp(Keys.LeftShift) && level.game.oldKeyboardState.IsKeyDown(Keys.LeftShift) && level.game.usingKeyboard && hasWellImmunity))
 			{
 				if(!hasPermanentWellImmunity){
 					wellImmunityEngaged=false;
@@ -689,7 +689,7 @@ namespace PriraRia
 				}
 			}
 			//toggle with B, S
-			if ((gamePadState.IsButtonDown(Buttons.B) && !level.game.usingKeyboard)||(keyboardState.IsKeyDown(Keys.S) && level.game.usingKeyboard && hasWellImmunity)) {
+			if ((gamePadState.IsButtonDown(Buttons.B) && !level.game.usingKeyboard && hasWellImmunity)||(keyboardState.IsKeyDown(Keys.S) && level.game.usingKeyboard && hasWellImmunity)) {
 				if(!hasPermanentWellImmunity){
 					if((!level.game.oldGamePadState.IsButtonDown(Buttons.B)&& !level.game.usingKeyboard)||(!level.game.oldKeyboardState.IsKeyDown(Keys.S)&& level.game.usingKeyboard)){
 						if (wellImmunityEngaged) {

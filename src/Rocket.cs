@@ -320,8 +320,8 @@ namespace PriraRia {
 					level.enemyGravWells.Add(detonatedWell.Fire(position));
 					
 					// Only allow a certain number of gravity wells.
-					if (level.gravWells.Count > level.Player.gravWellLimit) {
-						 level.gravWells[0].Detonate();
+					if (level.enemyGravWells.Count > level.enemySettings.enemyWellLimit) {
+						 level.enemyGravWells[0].Detonate();
 					}
 				}else{
 					//create player grav wells

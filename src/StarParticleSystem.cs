@@ -1,7 +1,7 @@
 /*
  * A level's stars: white star sprites that drift away from the emitter and shrink to nothing
- * within two seconds. Level adds one for each level and then clears every system, so nothing
- * else uses it.
+ * within two seconds. Level clears every system and then adds one for each level; nothing else
+ * uses it.
  */
 using System;
 using Microsoft.Xna.Framework;

@@ -147,17 +147,17 @@ namespace PriraRia
         {
             foreach (GravWell well in level.gravWells)
             {
-                PlatformVelocity += UpdateGravPlatformPerWell(well);
+                PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
             }
 
             foreach (GravWell well in level.antiWells)
             {
-                PlatformVelocity += UpdateGravPlatformPerWell(well);
+                PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
             }
 
             foreach (GravWell well in level.enemyGravWells)
             {
-                PlatformVelocity += UpdateGravPlatformPerWell(well);
+                PlatformVelocity = UpdateGravPlatformPerWell(well) + PlatformVelocity;
             }
 
 

@@ -231,6 +231,78 @@ namespace PriraRia.Tests
             }
         }
 
+        // Rules: a well whose centre lies inside the player's box traps him at once.
+        [Fact]
+        public void AWellInsideThePlayersBoxTrapsHim()
+        {
+            using (var d = At(2))
+            {
+                Rectangle box = d.Level.Player.BoundingRectangle;
+                var well = d.Level.Player.playerGravWell1.Fire(new Vector2(box.Center.X, box.Center.Y + 10));
+                d.Level.gravWells.Add(well);
+                d.Step();
+                Assert.True(well.wellPhysicsTakeOver);
+            }
+        }
+
+        // Rules: a gold platform (10), a gun's gold platform (14) and a credit word (25) stop at an attracting well's centre.
+        [Theory]
+        [InlineData(10)]
+        [InlineData(14)]
+        [InlineData(25)]
+        public void GoldObjectsStopAtAGravWellsCentre(int n)
+        {
+            using (var d = At(n))
+            {
+                BaseObstacle o = n == 14 ? d.Level.enemyGuns.OfType<BulletBillGun>().First().Fire(4, 200)
+                    : d.Level.obstacles.First(x => x.type == "gravityplatform" || x is Words);
+                d.Step();
+                Vector2 centre = o.boundingRectangle.Center.ToVector2();
+                d.Level.enemyGravWells.Add(new GravWell(d.Level, centre, 1, true).Fire(centre));
+                o.GetType().GetField("PlatformVelocity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, new Vector2(200, 0));
+                d.Step(2);
+                Vector2 at = o.boundingRectangle.Center.ToVector2();
+                d.Step(10);
+                Assert.InRange(Vector2.Distance(at, centre), 0, 5);
+                Assert.InRange(Vector2.Distance(o.boundingRectangle.Center.ToVector2(), at), 0, 1);
+            }
+        }
+
+        // Rules: an enemy rocket's well over the enemy cap sets the oldest enemy well going at once.
+        [Fact]
+        public void EnemyWellOverTheCapRemovesTheOldestEnemyWell()
+        {
+            using (var d = At(9))
+            {
+                Level l = d.Level;
+                for (int i = 0; l.enemyGravWells.Count <= l.enemySettings.enemyWellLimit; i++)
+                {
+                    Rocket r = l.levelGravRockets[i % 3].Fire(l.Player.Position + new Vector2(200 + 80 * i, -150), 0);
+                    l.enemyGravRockets.Add(r);
+                    r.Detonate();
+                }
+                Assert.True(l.enemyGravWells[0].removeThisWell);
+            }
+        }
+
+        // A gun's platform flies at the speed it is fired with, along the gun's rotation (here to the left).
+        [Fact]
+        public void PlatformFliesAtItsGivenSpeedAlongTheGun()
+        {
+            using (var d = At(15))
+            {
+                var gun = d.Level.enemyGuns.OfType<BulletBillGun>().First();
+                gun.rotation = MathHelper.Pi;
+                BaseObstacle plat = gun.Fire(3, 90f);
+                d.Step();
+                Vector2 start = plat.boundingRectangle.Center.ToVector2();
+                d.Step(60);
+                Vector2 moved = plat.boundingRectangle.Center.ToVector2() - start;
+                Assert.InRange(moved.X, -95, -85);
+                Assert.InRange(moved.Y, -1, 1);
+            }
+        }
+
         // A gun's bullet bill flies along the gun's rotation, kills the player it touches, and goes once it leaves the level.
         [Fact]
         public void BulletBillFliesKillsThePlayerAndLeavesTheLevel()

@@ -106,6 +106,8 @@ namespace PriraRia.Tests
             using (var d = new GameDriver())
             {
                 d.ToHub();
+                // The level's stars, added once the systems of the level before are cleared, live.
+                Assert.True(d.Level.starParticleSystem.NumberOfActiveParticles > 0);
                 Player p = d.Level.Player;
                 d.Tap(Keys.Space, 10);
                 Assert.Equal(0, p.jetPackFire.NumberOfActiveParticles);
