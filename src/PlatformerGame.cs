@@ -285,7 +285,7 @@ namespace PriraRia
             Mouse.WindowHandle = Window.Handle;
 
             // 60 fps - stops speed from accelerating
-            TargetElapsedTime = TimeSpan.FromTicks(10 * 1000 * 1000 / 60);
+            TargetElapsedTime = TimeSpan.FromTicks(10 * 1000 * 1000 / TargetFrameRate);
 
             // Particle System setup:
             particleSystemManager.UpdatesPerSecondIsEnabled = true;
@@ -630,7 +630,7 @@ namespace PriraRia
             MediaPlayer.IsRepeating = true;
             MediaPlayer.Volume = .7f;
 
-            center = new Vector2(1280 / 2, 720 / 2);
+            center = new Vector2(BackBufferWidth / 2, BackBufferHeight / 2);
             firstSong.setVolume(.4f);
             finalSong.setVolume(.4f);
         }
