@@ -389,7 +389,7 @@ namespace PriraRia
                         }
 
                         // Change choices
-                        areYouSureMenuCurrentSelection = (int)MathHelper.Clamp(areYouSureMenuCurrentSelection + change, 1, areYouSureMenuMax);
+                        areYouSureMenuCurrentSelection = MathHelper.Clamp(areYouSureMenuCurrentSelection + change, 1, areYouSureMenuMax);
 
                         // Animate fading in the new selection
                         if (lastSelection != areYouSureMenuCurrentSelection)
@@ -530,7 +530,7 @@ namespace PriraRia
                         }
 
                         // Change choices
-                        pauseMenuCurrentSelection = (int)MathHelper.Clamp(pauseMenuCurrentSelection + change, 1, pauseMenuMax);
+                        pauseMenuCurrentSelection = MathHelper.Clamp(pauseMenuCurrentSelection + change, 1, pauseMenuMax);
                         menuIsUp = true;
                         // Animate fading in the new selection
                         if (lastSelection != pauseMenuCurrentSelection)
