@@ -89,7 +89,7 @@ namespace PriraRia
         public string exitText3 = "Prepare yourself for the challenge ahead.";
         Color exitTextFade3 = new Color(Color.White, 0);
         string text1 = "Press";
-        public string text2 = "The Gauntlet.  Where Gravitymancers come to test their mettle and prove themselves.";
+        public string plotText = "The Gauntlet.  Where Gravitymancers come to test their mettle and prove themselves.";
 
         // Player name
         public string playerName = "Jordan";
@@ -1083,9 +1083,9 @@ namespace PriraRia
                 Vector2 pos = new Vector2(this.center.X, this.center.Y);
 
                 //pos
-                center = plotFont.MeasureString(text2) / 2;
+                center = plotFont.MeasureString(plotText) / 2;
 
-                spriteBatch.DrawString(plotFont, text2, new Vector2((float)Math.Round(pos.X), (float)Math.Round(pos.Y + 320.0f)),
+                spriteBatch.DrawString(plotFont, plotText, new Vector2((float)Math.Round(pos.X), (float)Math.Round(pos.Y + 320.0f)),
                 new Color(Color.White, plotTextFade), 0.0f, center, 1.2f, SpriteEffects.None, .9f);
             }
             else if (levelIndex == 16)
