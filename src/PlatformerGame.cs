@@ -299,7 +299,7 @@ namespace PriraRia
                 return;
             try
             {
-                Global.SaveDevice.Save("gravity", fileName, SerializeTest);
+                Global.SaveDevice.Save("gravity", fileName, SerializeSaveData);
             }
             catch
             {
@@ -307,7 +307,7 @@ namespace PriraRia
             }
         }
 
-        void SerializeTest(Stream stream)
+        void SerializeSaveData(Stream stream)
         {
             if (!saveGameAccess)
                 return;
@@ -327,7 +327,7 @@ namespace PriraRia
             {
                 try
                 {
-                    Global.SaveDevice.Load("gravity", fileName, DeserializeTest);
+                    Global.SaveDevice.Load("gravity", fileName, DeserializeSaveData);
                     saveGameExists = true;
                 }
                 catch
@@ -348,7 +348,7 @@ namespace PriraRia
             {
                 try
                 {
-                    Global.SaveDevice.Load("gravity", fileName, DeserializeTest);
+                    Global.SaveDevice.Load("gravity", fileName, DeserializeSaveData);
                 }
                 catch
                 {
@@ -364,7 +364,7 @@ namespace PriraRia
             }
         }
 
-        private void DeserializeTest(Stream stream)
+        private void DeserializeSaveData(Stream stream)
         {
             if (!saveGameAccess)
                 return;
