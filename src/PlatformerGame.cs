@@ -1236,12 +1236,12 @@ namespace PriraRia
 
             if (level.Player.clickMessageGrav == true)
             {
-                showOneTimeClickMessage1(spriteBatch);
+                showOneTimeClickMessageGrav(spriteBatch);
             }
 
             if (level.Player.clickMessageAnti == true)
             {
-                showOneTimeClickMessage2(spriteBatch);
+                showOneTimeClickMessageAnti(spriteBatch);
             }
 
 
@@ -1258,7 +1258,7 @@ namespace PriraRia
             }
         }
 
-        void showOneTimeClickMessage1(SpriteBatch spriteBatch)
+        void showOneTimeClickMessageGrav(SpriteBatch spriteBatch)
         {
             if (level.oneTimeClick == true)
             {
@@ -1275,7 +1275,7 @@ namespace PriraRia
             timers.Create(3, false, a => hideMessage());
         }
 
-        void showOneTimeClickMessage2(SpriteBatch spriteBatch)
+        void showOneTimeClickMessageAnti(SpriteBatch spriteBatch)
         {
             if (level.oneTimeClick == true)
             {
