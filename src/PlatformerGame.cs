@@ -472,7 +472,7 @@ namespace PriraRia
         {
             Text = "";
             int ticks = 0;
-            timers.Create(.25f, true, test =>
+            timers.Create(.25f, true, timer =>
             {
                 if (!Text.EndsWith("_"))
                 {
@@ -486,7 +486,7 @@ namespace PriraRia
                 ticks++;
                 if (ticks > 100)
                 {
-                    test.Stop();
+                    timer.Stop();
                 }
             });
             timers.Create(.01f, false, timer3 =>
