@@ -70,13 +70,13 @@ namespace PriraRia
             {
                 case true:
 
-                    foreach (BaseObstacle obstac in lasers)
+                    foreach (BaseObstacle obstacle in lasers)
                     {
-                        switch (obstac.against)
+                        switch (obstacle.against)
                         {
                             case "left":
 
-                                obstac.basePosition.X += laserVel * (float)gameTime.ElapsedGameTime.TotalSeconds;
+                                obstacle.basePosition.X += laserVel * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
                                 break;
                         }
@@ -117,13 +117,13 @@ namespace PriraRia
 
             }
 
-            foreach (BaseObstacle obstac in level.obstacles)
+            foreach (BaseObstacle obstacle in level.obstacles)
             {
-                switch (obstac.type)
+                switch (obstacle.type)
                 {
                     case "laser":
 
-                        lasers.Add(obstac);
+                        lasers.Add(obstacle);
 
                         break;
                 }
