@@ -34,7 +34,7 @@ namespace PriraRia
             {
                 first = false;
             }
-            switch (level.Player.Position.X > 64*57 && distanceTrigger3 == false)
+            switch (level.Player.Position.X > Tile.Width*57 && distanceTrigger3 == false)
             {
                 case true:
 

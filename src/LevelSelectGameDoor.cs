@@ -198,7 +198,7 @@ namespace PriraRia
         
         public void Update(GameTime gameTime)
         {
-            tilePosition= new Vector2(basePosition.X /64 , basePosition.Y /48);
+            tilePosition= new Vector2(basePosition.X /Tile.Width , basePosition.Y /Tile.Height);
 
             #region Rectangle Checks
             switch (level.left - 1 > tilePosition.X) { case true: return; }
@@ -246,7 +246,7 @@ namespace PriraRia
 
         public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            tilePosition = new Vector2(basePosition.X / 64, basePosition.Y / 48);
+            tilePosition = new Vector2(basePosition.X / Tile.Width, basePosition.Y / Tile.Height);
 
             #region Rectangle Checks
             switch (level.left - 1 > tilePosition.X) { case true: return; }

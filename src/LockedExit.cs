@@ -283,7 +283,7 @@ namespace PriraRia
             // above 0 from then on.
             if (doorOpenState == 0)
             {
-                tilePosition = new Vector2(Position.X / 64, Position.Y / 48);
+                tilePosition = new Vector2(Position.X / Tile.Width, Position.Y / Tile.Height);
                 // If the door is more than 2 units outside the view horizontally or 1 vertically,
                 // this returns without opening it; the trigger in Update fires only on entry, so
                 // the door then waits until the player enters the range again.
@@ -320,7 +320,7 @@ namespace PriraRia
 
         public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            tilePosition = new Vector2(Position.X/64, Position.Y/48);
+            tilePosition = new Vector2(Position.X/Tile.Width, Position.Y/Tile.Height);
                 if (level.left > tilePosition.X + 2)
                 {
                     return;
