@@ -85,22 +85,22 @@ namespace PriraRia
         {
             get
             {
-                Rectangle x = BoundingRectangle;
+                Rectangle rect = BoundingRectangle;
                 // Inflate grows each side, so this is 84+2*252 = 588 wide and 90+2*270 = 630 tall;
                 // the prompt stays visible until the player leaves this larger box.
-                x.Inflate(252,270);
-                return x;
+                rect.Inflate(252,270);
+                return rect;
             }
         }
          public Rectangle DoorOpeningRect
          {
              get
              {
-                 Rectangle x = BoundingRectangle;
+                 Rectangle rect = BoundingRectangle;
                  // Results in an 884 by 390 box, wide and short: entering it with the key starts
                  // the door opening.
-                 x.Inflate(400, 150);
-                 return x;
+                 rect.Inflate(400, 150);
+                 return rect;
              }
          }
         public LockedExit(Level level, Vector2 position)
