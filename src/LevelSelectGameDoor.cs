@@ -258,9 +258,9 @@ namespace PriraRia
             switch (access)
             {
                 case true:
-                    int doorSprites = (int)System.Math.Floor(doorOpenState);
+                    int frame = (int)System.Math.Floor(doorOpenState);
                     
-                    spriteBatch.Draw(door, Position + new Vector2(0,-15), new Rectangle(84 * doorSprites, 0, 84, 90), Color, 0, origin, doorScale, SpriteEffects.None, 0.3f);
+                    spriteBatch.Draw(door, Position + new Vector2(0,-15), new Rectangle(84 * frame, 0, 84, 90), Color, 0, origin, doorScale, SpriteEffects.None, 0.3f);
 
 
                     switch (level.game.usingKeyboard == false)
