@@ -261,31 +261,31 @@ namespace PriraRia
                 
             });
         }
-        void T0(BaseObstacle end2)
+        void fadeOutPlatform0(BaseObstacle end2)
         {
             platforms[0].FadeOut(1f, null);
         }
-        void T1(BaseObstacle end2)
+        void fadeOutPlatform1(BaseObstacle end2)
         {
             platforms[1].FadeOut(1f, null);
         }
-        void T2(BaseObstacle end2)
+        void fadeOutPlatform2(BaseObstacle end2)
         {
             platforms[2].FadeOut(1f, null);
         }
-        void T3(BaseObstacle end2)
+        void fadeOutPlatform3(BaseObstacle end2)
         {
             platforms[3].FadeOut(1f, null);
         }
-        void T4(BaseObstacle end2)
+        void fadeOutPlatform4(BaseObstacle end2)
         {
             platforms[4].FadeOut(1f, null);
         }
-        void T5(BaseObstacle end2)
+        void fadeOutPlatform5(BaseObstacle end2)
         {
             platforms[5].FadeOut(1f, null);
         }
-        void First3(Utility.Timer a)
+        void fireFirstBarrage(Utility.Timer a)
         {
             realGuns[0].Fire(1);
             a.Pause();
@@ -294,7 +294,7 @@ namespace PriraRia
                 a.Resume();
             }));
         }
-        void First2(Utility.Timer a)
+        void fireSecondBarrage(Utility.Timer a)
         {
             realGuns[5].Fire(2);
             a.Pause();
@@ -304,7 +304,7 @@ namespace PriraRia
                 a.Resume();
             }));
         }
-        void First1(Utility.Timer a)
+        void fireFinalSlowBarrage(Utility.Timer a)
         {
             realGuns[3].Fire(2);
             a.Pause();
@@ -313,7 +313,7 @@ namespace PriraRia
                 a.Resume();
             }));
         }
-        void First(Utility.Timer a)
+        void fireFinalFastBarrage(Utility.Timer a)
         {
             realGuns[8].Fire(2);
             realGuns[10].Fire(2);
