@@ -83,7 +83,7 @@ namespace PriraRia
                     gun2.Fire(1);
         // Besides the immediate shot above, a timer of length 3 with its flag set to true calls
         // gun2.Fire(1) again.
-        level.game.timers.Create(3 / 1f, true, (a) =>
+        level.game.timers.Create(3, true, (a) =>
         {
             gun2.Fire(1);
         });
@@ -97,12 +97,12 @@ namespace PriraRia
             // Shifts the platform by 4 in X with a length of 3, and its completion callback calls
             // movePlatform1Back, which moves it the other way and calls this method again, so one
             // call keeps the platform swinging indefinitely.
-            platform1.Move(new Vector2(4 * 1f, 0),3/1f, gameTime,  (end) => { movePlatform1Back(gameTime); });      
+            platform1.Move(new Vector2(4, 0),3, gameTime,  (end) => { movePlatform1Back(gameTime); });      
 
         }
         private void movePlatform1Back(GameTime gameTime)
         {
-            platform1.Move(new Vector2(-4 * 1f, 0), 3/1f, gameTime, (end) => { movePlatform1(gameTime); });      
+            platform1.Move(new Vector2(-4, 0), 3, gameTime, (end) => { movePlatform1(gameTime); });      
         }
 
         public override void LoadLevel()
