@@ -82,7 +82,7 @@ namespace PriraRia
                 level.enemyGuns[0].Fire(gravType);
                 level.enemyGuns[0].Rotate(106f, v => stopFiring = true);
 
-                level.game.timers.Create(0.21f, true, timeEnd2 =>
+                level.game.timers.Create(0.21f, true, timer =>
                 {
                     switch (gravType)
                     {
@@ -98,7 +98,7 @@ namespace PriraRia
                     level.enemyGuns[0].Fire(gravType);
                     if (stopFiring)
                     {
-                        timeEnd2.Stop();
+                        timer.Stop();
                     }
                 }
                 );
