@@ -33,12 +33,12 @@ namespace PriraRia
             {
                 first = false;
 
-                foreach (BaseObstacle t in level.obstacles)
+                foreach (BaseObstacle obstacle in level.obstacles)
                 {
                     int i = 0;
-                    if(t.type == "gravityplatform")
+                    if(obstacle.type == "gravityplatform")
                     {
-                        platforms.Add(t);
+                        platforms.Add(obstacle);
                         i++;
                     }
                 }
