@@ -161,7 +161,7 @@ namespace PriraRia
             {
                 PlatformerGame.unlockAchievement(new StringBuilder(("level_23_completed")), level.game.SteamAccess);
             }
-            // The hard-mode achievement check at 505 runs before hardMode is set at 511, so
+            // The hard-mode achievement check here runs before hardMode is set below, so
             // finishing normal mode on level 24 does not also grant the hard-mode achievement.
             if (level.game.levelIndex == 24 && !level.game.hardMode)
             {
