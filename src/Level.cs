@@ -121,7 +121,7 @@ namespace PriraRia
         public float deathMsgFade = 0;
         public bool levelColorDown = false;
 
-        private Vector2 outPut;
+        private Vector2 toppingPosition;
         private Vector2 halfTile = new Vector2(Tile.Width / 2, Tile.Height / 2);
         private Vector2 tileSize = Tile.Size;
         private Texture2D tileTexture;
@@ -2449,8 +2449,8 @@ namespace PriraRia
                                     spriteBatch.Draw(tileTexture, p,null, new Color(game.levelColor, transparency), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.2f);
                                     if (tiles[x, y].Topping != null && tiles[x, y].useToppers)
                                     {
-                                        Vector2.Add(ref p, ref halfTile, out outPut);
-                                        spriteBatch.Draw(tiles[x, y].Topping, outPut, null, game.levelColor, tiles[x, y].Rotation,
+                                        Vector2.Add(ref p, ref halfTile, out toppingPosition);
+                                        spriteBatch.Draw(tiles[x, y].Topping, toppingPosition, null, game.levelColor, tiles[x, y].Rotation,
                                             halfTile, 1f, SpriteEffects.None, 0.3f);
                                     }
                                     
