@@ -176,8 +176,8 @@ namespace PriraRia
 
             if (game.otherResolution)
             {
-                ScreenHeight = game.GraphicsDevice.Viewport.Height / 48;
-                ScreenWidth = game.GraphicsDevice.Viewport.Width / 64;
+                ScreenHeight = game.GraphicsDevice.Viewport.Height / Tile.Height;
+                ScreenWidth = game.GraphicsDevice.Viewport.Width / Tile.Width;
             }
             else
             {
@@ -2328,8 +2328,8 @@ namespace PriraRia
             float setHeightYbottom = .5f;
 
             //The false viewport maintains the original camera position when the regular Viewport is shrunk in
-            float falseViewportWidth = 1280 - viewport.Width;
-            float falseViewportHeight = 720 - viewport.Height;
+            float falseViewportWidth = PlatformerGame.BackBufferWidth - viewport.Width;
+            float falseViewportHeight = PlatformerGame.BackBufferHeight - viewport.Height;
             if (game.otherResolution)
             {
                 if (viewport.Width < 1024)
