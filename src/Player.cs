@@ -96,7 +96,7 @@ namespace PriraRia
 		private double aimingAngle;
 		private float reticleScale = 0.8f;
 		private float reticleDistance = 80f;
-		private float rotationSpeed = (float)(MathHelper.Pi * 5);
+		private float rotationSpeed = MathHelper.Pi * 5;
 
 		int mouseChangeX;
 		int mouseChangeY;
@@ -956,10 +956,10 @@ namespace PriraRia
 
 			Rectangle bounds = BoundingRectangle;
 
-			int leftTile = (int)Math.Floor((double)(bounds.Left / 64f));
-			int rightTile = (int)Math.Ceiling((double)(bounds.Right / 64f)) - 1;
-			int topTile = (int)Math.Floor((double)(bounds.Top / 48f));
-			int bottomTile = (int)Math.Ceiling((double)(bounds.Bottom / 48f)) - 1;
+			int leftTile = (int)Math.Floor(bounds.Left / 64f);
+			int rightTile = (int)Math.Ceiling(bounds.Right / 64f) - 1;
+			int topTile = (int)Math.Floor(bounds.Top / 48f);
+			int bottomTile = (int)Math.Ceiling(bounds.Bottom / 48f) - 1;
 
 			// Reset flag to search for ground collision.
 
