@@ -456,20 +456,20 @@ namespace PriraRia
 					jumpsRemaining = totalJumps;
 					packLightOn =false;
 
-					bool flip;
+					bool backwards;
 
 					if(Math.Abs(Velocity.X)-3.45f > 0)
 					{
 
 						if(((Velocity.X > 0 && directionFacing==-1)||( Velocity.X < 0 && directionFacing==1)))
 						{
-							flip=false;
-							runFrame = sprite.PlayRunAnimation(runAnimation,runFrame,flip);
+							backwards=false;
+							runFrame = sprite.PlayRunAnimation(runAnimation,runFrame,backwards);
 
 						} else if((Velocity.X < 0 && directionFacing==-1)||( Velocity.X > 0 && directionFacing==1))
 						{
-							flip=true;
-							runFrame = sprite.PlayRunAnimation(runAnimation,runFrame,flip);
+							backwards=true;
+							runFrame = sprite.PlayRunAnimation(runAnimation,runFrame,backwards);
 						}
 					}else{
 						sprite.PlayAnimation(idleAnimation);
@@ -1047,8 +1047,8 @@ namespace PriraRia
 		}
 		public Rectangle PlayerFeet{
 			get{
-				Rectangle plr = level.Player.BoundingRectangle;
-				return new Rectangle(	plr.Left,level.Player.BoundingRectangle.Top + 45,
+				Rectangle playerBounds = level.Player.BoundingRectangle;
+				return new Rectangle(	playerBounds.Left,level.Player.BoundingRectangle.Top + 45,
 											level.Player.BoundingRectangle.Width,level.Player.BoundingRectangle.Height - 45);
 			}
 		}
