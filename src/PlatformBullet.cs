@@ -455,8 +455,7 @@ namespace PriraRia
             }
 
             Rectangle Legs;
-            Rectangle playerskewrc = base.level.Player.BoundingRectangle;
-            Legs = new Rectangle(playerskewrc.Left, level.Player.BoundingRectangle.Top + 30,
+            Legs = new Rectangle(level.Player.BoundingRectangle.Left, level.Player.BoundingRectangle.Top + 30,
                 level.Player.BoundingRectangle.Width, level.Player.BoundingRectangle.Height - 30);
 
             if (this.boundingRectangle.Intersects(Legs))
