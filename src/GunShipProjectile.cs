@@ -325,19 +325,19 @@ namespace PriraRia
 
             //center target circle of gravity wells
             Circle circle2 = new Circle(well.position, 15);
-            bool xvUpdateCompleted = false;
+            bool withinCenter = false;
             if (well.gravityType == 1)
             {
                 if ((circle2.Intersects(this.boundingRectangle) || circle2.Contains(this.boundingRectangle)))//gravity
                 {
-                        xvUpdateCompleted = true;
+                        withinCenter = true;
                 }
             }
 
             //only if intersects
             if (circle.Intersects(this.boundingRectangle) || circle.Contains(this.boundingRectangle))
             {
-                if (!xvUpdateCompleted)
+                if (!withinCenter)
                 {
                     //we have to do a lot of distance checks
                     //for force and stuff

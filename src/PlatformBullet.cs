@@ -405,12 +405,12 @@ namespace PriraRia
 
             //center target circle of gravity wells
             Circle circle2 = new Circle(well.position, 15);
-            bool xvUpdateCompleted = false;
+            bool withinCenter = false;
             if (well.gravityType == 1)
             {
                 if ((circle2.Intersects(boundingRectangle) || circle2.Contains(boundingRectangle)))//gravity
                 {
-                        xvUpdateCompleted = true;
+                        withinCenter = true;
                         this.PlatformVelocity *= 0.0000000001f;
                 }
             }
@@ -418,7 +418,7 @@ namespace PriraRia
             //only if intersects
             if (circle.Intersects(this.boundingRectangle) || circle.Contains(this.boundingRectangle))
             {
-                if (!xvUpdateCompleted)
+                if (!withinCenter)
                 {
                     //we have to do a lot of distance checks
                     float distFromWell = Vector2.Distance(well.position, this.position);
