@@ -35,7 +35,7 @@ namespace PriraRia
         //time
         float hitWallTimer = 0;
         bool hitWall = false;
-        bool magicRotation = false;
+        bool constantSpin = false;
 
         //GravitiyStrengths
         Vector2 maxForce = new Vector2(300, 300);
@@ -71,7 +71,7 @@ namespace PriraRia
         public override BaseObstacle Create(Vector2 newPosition, float rotation)
         {
             updater = level.random.Next(2);
-            magicRotation = true;
+            constantSpin = true;
 
             basePosition = newPosition;
             this.rotation = rotation;
@@ -202,7 +202,7 @@ namespace PriraRia
                 }
 
 
-                if (magicRotation == true)
+                if (constantSpin == true)
                 {
                     this.rotation += rotationSpeed * (float)gameTime.ElapsedGameTime.TotalSeconds;
                 }
