@@ -253,14 +253,14 @@ namespace PriraRia
                     level.Player.OnKilled("SpikeBall");
                 }
             }
-            Rectangle xBounds = boundingRectangle;
+            Rectangle bounds = boundingRectangle;
 
-            int leftTile = (int)Math.Floor((float)xBounds.Left / 64);
-            int rightTile = (int)Math.Ceiling(((float)xBounds.Right / 64)) - 1;
-            int yTileBounds = (int)Math.Floor((float)xBounds.Top / 48);
-            int bottomTile = (int)Math.Ceiling((float)xBounds.Bottom / 48) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / 64);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / 64)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / 48);
+            int bottomTile = (int)Math.Ceiling((float)bounds.Bottom / 48) - 1;
 
-            for (int y = yTileBounds; y <= bottomTile; ++y)
+            for (int y = topTile; y <= bottomTile; ++y)
             {
                 for (int x = leftTile; x <= rightTile; ++x)
                 {
@@ -270,7 +270,7 @@ namespace PriraRia
                     {
                         // Determine collision depth (with direction) and magnitude.
                         Rectangle tileBounds = level.GetBounds(x, y);
-                        Vector2 depth = xBounds.GetIntersectionDepth(tileBounds);
+                        Vector2 depth = bounds.GetIntersectionDepth(tileBounds);
                         if (depth != Vector2.Zero)
                         {
                             float absDepthX = Math.Abs(depth.X);
@@ -302,7 +302,7 @@ namespace PriraRia
                                 if (collision == TileCollision.Impassable)
                                 {
                                     position = new Vector2(position.X, position.Y + (depth.Y) * 2);
-                                    xBounds = boundingRectangle;
+                                    bounds = boundingRectangle;
                                     return;
                                 }
 
@@ -312,7 +312,7 @@ namespace PriraRia
                                 if (collision == TileCollision.Impassable)
                                 {
                                     position = new Vector2(position.X + depth.X, position.Y);
-                                    xBounds = boundingRectangle;
+                                    bounds = boundingRectangle;
                                     return;
                                 }
 
