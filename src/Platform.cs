@@ -339,8 +339,8 @@ namespace PriraRia
             float XTilesToMove = tiles.X * 64;
             float YTilesToMove = tiles.Y * 48;
 
-            float xVelocity = ((float)XTilesToMove / time);
-            float yVelocity = ((float)YTilesToMove / time);
+            float xVelocity = (XTilesToMove / time);
+            float yVelocity = (YTilesToMove / time);
 
             level.game.interpolators.Create(0, 1, time,
                     (Interpolator s) =>
