@@ -499,7 +499,7 @@ namespace PriraRia
 		{
             level.game.interpolators.Create(0, 87.9646f, 2,
                 (Interpolator a) => {
-                    rotation = (float)Math.Sin(a.Value) * 3 * 3.14159265358979f / 180;
+                    rotation = (float)Math.Sin(a.Value) * 3 * MathHelper.Pi / 180;
                 },
                 (Interpolator end) => {
                     Fall();
@@ -515,7 +515,7 @@ namespace PriraRia
                 (Interpolator s) => 
                 { 
                     basePosition.Y = originalPosition.Y + (yMovement * s.Value); 
-                    rotation = (sign * s.Value) * 4  * 3.14159265358979f;
+                    rotation = (sign * s.Value) * 4  * MathHelper.Pi;
                 },
                 (Interpolator end) => 
                 { 
