@@ -419,9 +419,8 @@ namespace PriraRia
 			float absDepthX;
 			float absDepthY;
 
-			Rectangle playerCollisionBox = level.Player.BoundingRectangle;
 			// get rectangle starting 30px below the top of the player for platform collisions
-			Rectangle newRect = new Rectangle(playerCollisionBox.Left, (level.Player.BoundingRectangle.Top + 30), level.Player.BoundingRectangle.Width, level.Player.BoundingRectangle.Height - 30);
+			Rectangle newRect = new Rectangle(level.Player.BoundingRectangle.Left, (level.Player.BoundingRectangle.Top + 30), level.Player.BoundingRectangle.Width, level.Player.BoundingRectangle.Height - 30);
 
 
 
