@@ -288,8 +288,7 @@ namespace PriraRia
         
                 else
                 {
-                    double totalSeconds = gameTime.TotalGameTime.TotalSeconds;
-                    double beta = totalSeconds * 3 + position.X * -0.75f;
+                    double beta = gameTime.TotalGameTime.TotalSeconds * 3 + position.X * -0.75f;
                     float forceOffset = (float)Math.Sin(beta) * 0.58f * 25f;
                     level.Player.Position = new Vector2(level.Player.Position.X, bouncePosition.Y + forceOffset + (float)gameTime.ElapsedGameTime.TotalSeconds);
                 }
