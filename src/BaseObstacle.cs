@@ -97,7 +97,7 @@ namespace PriraRia
         {
 
 
-            if (boundingRectangle.Top >= level.Height*48 * 10)
+            if (boundingRectangle.Top >= level.Height*Tile.Height * 10)
             {
                 removed = true;
                 level.obstacles.Remove(this);
@@ -110,7 +110,7 @@ namespace PriraRia
                 return;
             }
 
-            if (boundingRectangle.Right >= level.Width * 64 * 10)
+            if (boundingRectangle.Right >= level.Width * Tile.Width * 10)
             {
                 removed = true;
                 level.obstacles.Remove(this);

@@ -79,7 +79,7 @@ namespace PriraRia
         {
             // Converts pixels to tiles 64 wide and 48 high: basePosition (640, 480) gives tile
             // (10, 10), which is skipped when level.left is 13, since 13 > 12.
-            tilePosition = new Vector2(basePosition.X/64, basePosition.Y/48);
+            tilePosition = new Vector2(basePosition.X/Tile.Width, basePosition.Y/Tile.Height);
             if (level.top > tilePosition.Y + 2)
             {
                 return;
@@ -121,7 +121,7 @@ namespace PriraRia
             }
             bool onscreen = true;
 
-            tilePosition = new Vector2(basePosition.X / 64, basePosition.Y / 48);
+            tilePosition = new Vector2(basePosition.X / Tile.Width, basePosition.Y / Tile.Height);
             // Same test as Draw but with a 4-tile margin; it decides only the animation and sound,
             // and the projectile is spawned either way.
             if (level.top > tilePosition.Y + 4)
@@ -184,7 +184,7 @@ namespace PriraRia
 
             bool onscreen = true;
 
-            tilePosition = new Vector2(basePosition.X / 64, basePosition.Y / 48);
+            tilePosition = new Vector2(basePosition.X / Tile.Width, basePosition.Y / Tile.Height);
             if (level.top > tilePosition.Y + 4)
             {
                 onscreen = false;

@@ -169,7 +169,7 @@ namespace PriraRia
             // Converts to tile units using 64 by 48 tiles. Drawing is skipped when the laser is
             // more than two tiles beyond level.top or level.bottom, or one tile beyond level.left
             // or level.right.
-            tilePosition = new Vector2(position.X / 64, position.Y / 48);
+            tilePosition = new Vector2(position.X / Tile.Width, position.Y / Tile.Height);
             if (level.top > tilePosition.Y + 2)
             {
                 return;

@@ -96,7 +96,7 @@ namespace PriraRia
         {
             // Tiles are 64 wide and 48 tall. For example, X = 640 gives tile 10. If level.left
             // were 12, then 11 > 10 and the wall is not drawn.
-            tilePosition = new Vector2(position.X / 64, position.Y / 48);
+            tilePosition = new Vector2(position.X / Tile.Width, position.Y / Tile.Height);
             if (level.left - 1 > tilePosition.X)
             {
                 return;

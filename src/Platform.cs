@@ -115,7 +115,7 @@ namespace PriraRia
 
 			#region Outer limits
 
-			if (level.Width * 64 < basePosition.X + boundingRectangle.Width / 2)
+			if (level.Width * Tile.Width < basePosition.X + boundingRectangle.Width / 2)
 			{
 				if (PlatformVelocity.X > 0)
 				{
@@ -131,7 +131,7 @@ namespace PriraRia
 				}
 			}
 
-			if (level.Height * 48 < basePosition.Y + boundingRectangle.Height / 2)
+			if (level.Height * Tile.Height < basePosition.Y + boundingRectangle.Height / 2)
 			{
 				if (PlatformVelocity.Y > 0)
 				{
@@ -336,8 +336,8 @@ namespace PriraRia
 
         public override void Move(Vector2 tiles, float time, GameTime gameTime, Action<BaseObstacle> runWhenComplete)
         {
-            float XTilesToMove = tiles.X * 64;
-            float YTilesToMove = tiles.Y * 48;
+            float XTilesToMove = tiles.X * Tile.Width;
+            float YTilesToMove = tiles.Y * Tile.Height;
 
             float xVelocity = (XTilesToMove / time);
             float yVelocity = (YTilesToMove / time);
@@ -558,7 +558,7 @@ namespace PriraRia
             {
                 return;
             }
-            tilePosition = new Vector2(position.X / 64, position.Y / 48);
+            tilePosition = new Vector2(position.X / Tile.Width, position.Y / Tile.Height);
 			// farther than grid off screen, don't draw this shit
 			if (level.left > tilePosition.X + 3)
 			{

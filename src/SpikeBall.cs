@@ -97,11 +97,11 @@ namespace PriraRia
             Vector2.Subtract(ref position, ref playerPosition, out subtract);
 
             // don't update if it's far away from the player
-            if (Math.Abs(subtract.X) > 37 * 64)
+            if (Math.Abs(subtract.X) > 37 * Tile.Width)
             {
                 return;
             }
-            if (Math.Abs(subtract.Y) > 37 * 48)
+            if (Math.Abs(subtract.Y) > 37 * Tile.Height)
             {
                 return;
             }
@@ -255,10 +255,10 @@ namespace PriraRia
             }
             Rectangle bounds = boundingRectangle;
 
-            int leftTile = (int)Math.Floor((float)bounds.Left / 64);
-            int rightTile = (int)Math.Ceiling(((float)bounds.Right / 64)) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / 48);
-            int bottomTile = (int)Math.Ceiling((float)bounds.Bottom / 48) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Tile.Width)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling((float)bounds.Bottom / Tile.Height) - 1;
 
             for (int y = topTile; y <= bottomTile; ++y)
             {
@@ -281,7 +281,7 @@ namespace PriraRia
                             {
                                 velocity.Y = -velocity.Y;
 
-                                tilePosition = new Vector2(position.X / 64, position.Y / 48);
+                                tilePosition = new Vector2(position.X / Tile.Width, position.Y / Tile.Height);
                                 if (!(level.left > tilePosition.X || tilePosition.X > level.right || level.top > tilePosition.Y || level.bottom < tilePosition.Y))
                                 {
                                     playSound();
@@ -324,7 +324,7 @@ namespace PriraRia
         }
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            tilePosition = new Vector2(position.X / 64, position.Y / 48);
+            tilePosition = new Vector2(position.X / Tile.Width, position.Y / Tile.Height);
             // farther than grid off screen, don't draw this shit
             if (level.left - 1 > tilePosition.X)
             {

@@ -76,7 +76,7 @@ namespace PriraRia
 		/// </summary>
         public override void Draw( GameTime gameTime, SpriteBatch spriteBatch )
         {
-            tilePosition = new Vector2( Position.X / 64, Position.Y / 48 );
+            tilePosition = new Vector2( Position.X / Tile.Width, Position.Y / Tile.Height );
             if( ( level.left ) > tilePosition.X + 3 )
             {
                 return;
@@ -99,7 +99,7 @@ namespace PriraRia
         public override BaseObstacle Fire(int rocketType)
         {
             bool shouldFire = true;
-            tilePosition = new Vector2( this.basePosition.X / 64, this.basePosition.Y / 48 );
+            tilePosition = new Vector2( this.basePosition.X / Tile.Width, this.basePosition.Y / Tile.Height );
             if ( level.top > tilePosition.Y + 4 ) 
             {
                 shouldFire = false;

@@ -280,8 +280,8 @@ namespace PriraRia
 
         public override void Move(Vector2 tiles, float time, GameTime gameTime, Action<BaseObstacle> runWhenComplete)
         {
-            float xLength = tiles.X * 64;
-            float yLength = tiles.Y * 48;
+            float xLength = tiles.X * Tile.Width;
+            float yLength = tiles.Y * Tile.Height;
 
             float xVelocity = xLength / time;
             float yVelocity = yLength / time;
@@ -332,10 +332,10 @@ namespace PriraRia
             }
 
             Rectangle bounds = boundingRectangle;
-            int leftTile = (int)Math.Floor((float)bounds.Left / 64);
-            int rightTile = (int)Math.Ceiling(((float)bounds.Right / 64)) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / 48);
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / 48)) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Tile.Width)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
 
             for (int y = topTile; y <= bottomTile; y++)
             {
@@ -394,7 +394,7 @@ namespace PriraRia
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            tilePosition = new Vector2(position.X / 64, position.Y / 48);
+            tilePosition = new Vector2(position.X / Tile.Width, position.Y / Tile.Height);
             if (level.left > tilePosition.X + 5)
             {
                 return;

@@ -142,7 +142,7 @@ namespace PriraRia{
       // Dividing by 64 and 48 turns the position into the same units as level.left, right, top and
       // bottom. The arrow is skipped when it lies more than 3 of those units outside horizontally
       // or 1 vertically.
-      tilePosition = new Vector2(position.X/64, position.Y/48);
+      tilePosition = new Vector2(position.X/Tile.Width, position.Y/Tile.Height);
         if (level.left > tilePosition.X + 3)
         {
             return;

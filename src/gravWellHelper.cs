@@ -59,7 +59,7 @@ namespace PriraRia
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            tilePosition = new Vector2(position.X / 64, position.Y / 48);
+            tilePosition = new Vector2(position.X / Tile.Width, position.Y / Tile.Height);
 
             if (level.left > tilePosition.X + 3) return;
             if (tilePosition.X - 3 > level.right) return;
