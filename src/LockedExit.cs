@@ -139,37 +139,37 @@ namespace PriraRia
         {
             if (level.game.levelIndex == 2)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("level_2_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("level_2_completed"), level.game.SteamAccess);
             }
             if (level.game.levelIndex == 6)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("level_6_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("level_6_completed"), level.game.SteamAccess);
             }
             if (level.game.levelIndex == 11)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("level_11_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("level_11_completed"), level.game.SteamAccess);
             }
             if (level.game.levelIndex == 15)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("level_15_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("level_15_completed"), level.game.SteamAccess);
             }
             if (level.game.levelIndex == 20)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("level_20_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("level_20_completed"), level.game.SteamAccess);
             }
             if (level.game.levelIndex == 23)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("level_23_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("level_23_completed"), level.game.SteamAccess);
             }
             // The hard-mode achievement check here runs before hardMode is set below, so
             // finishing normal mode on level 24 does not also grant the hard-mode achievement.
             if (level.game.levelIndex == 24 && !level.game.hardMode)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("level_24_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("level_24_completed"), level.game.SteamAccess);
             }
             if (level.game.levelIndex == 24 && level.game.hardMode)
             {
-                PlatformerGame.unlockAchievement(new StringBuilder(("hard_completed")), level.game.SteamAccess);
+                PlatformerGame.unlockAchievement(new StringBuilder("hard_completed"), level.game.SteamAccess);
             }
             // Finishing level 24 in normal mode turns on hard mode and resets the level index,
             // farthest level and save point to 0 so play starts over from the first level.
