@@ -1047,8 +1047,7 @@ namespace PriraRia
 		}
 		public Rectangle PlayerFeet{
 			get{
-				Rectangle playerBounds = level.Player.BoundingRectangle;
-				return new Rectangle(	playerBounds.Left,level.Player.BoundingRectangle.Top + 45,
+				return new Rectangle(	level.Player.BoundingRectangle.Left,level.Player.BoundingRectangle.Top + 45,
 											level.Player.BoundingRectangle.Width,level.Player.BoundingRectangle.Height - 45);
 			}
 		}
