@@ -353,7 +353,6 @@ namespace PriraRia
 
                 // Without the key the door is always drawn on its first, closed frame, and no
                 // prompt is shown.
-
                 spriteBatch.Draw(door, Position + new Vector2(0, -15), new Rectangle(0, 0, 84, 90), Color, 0f, origin, doorScale, 0, .3f);
                 
             }
